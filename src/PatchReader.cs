@@ -292,7 +292,7 @@ namespace OutilPatch
         {
             foreach (string w in searchW)
             {
-                if (isMatching(foin, w))
+                if (isMatching(accent_converter(foin), w))
                 {
                     if (!doANDmode) { return true; }
                 }

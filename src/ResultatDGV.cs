@@ -237,7 +237,8 @@ namespace OutilPatch
                 mnuPhrase.Visible = true;
                 if (SelectedCells[6].Value.ToString() != "")
                 {
-                    mnuDepend.Visible = false;
+                    mnuDepend.Text = string.Format(My_Text.t("ts_depend"), SelectedCells[0].Value);
+                    mnuDepend.Visible = true;
                 }
                 else
                 {
@@ -245,9 +246,13 @@ namespace OutilPatch
                 }
                 if (SelectedCells[1].Value.ToString() != "")
                 {
-                    mnuSearch.Visible = false;
+                    mnuSearch.Text = string.Format(My_Text.t("ts_look"), SelectedCells[0].Value);
+                    mnuSearch.Visible = true;
                     if (linkToRD != "") 
-                        mnuSAM.Visible = false; 
+                    {
+                        mnuSAM.Text = string.Format(My_Text.t("ts_SAM"), SelectedCells[1].Value.ToString().Split('\n')[0]);
+                        mnuSAM.Visible = true; 
+                    }
                 }
                 else
                 {
