@@ -243,6 +243,8 @@ namespace OutilPatch
             list_Fichier.Dispose();
             list_Module.Dispose();
             resultats.Dispose();
+            // Focus leaves the page before it goes, or Mono's TabControl reads the removed index.
+            Parent.Select();
             Dispose();
         }
 

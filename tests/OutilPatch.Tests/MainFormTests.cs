@@ -165,7 +165,7 @@ namespace OutilPatch.Tests
         }
 
         [Fact]
-        public void ResultTab_F3FindsWord_EscapeCloses()
+        public void ResultTab_F3FindsWord_EscapeOrCloseRemovesIt()
         {
             ResultatTab tab = search("search_all", "facture");
             Assert.Equal("facture", tab.Controls.OfType<TextBox>().Single().Text);
@@ -174,6 +174,11 @@ namespace OutilPatch.Tests
             keyDown.Invoke(dgv, new object[] { new KeyEventArgs(Keys.F3) });
             Assert.Equal("Edition de facture", dgv.SelectedCells.Cast<DataGridViewCell>().Single().Value);
             keyDown.Invoke(dgv, new object[] { new KeyEventArgs(Keys.Escape) });
+            Assert.Equal(1, tabs.TabCount);
+            // Close from the page's own button, where the focus is.
+            Button close = (Button)search("search_all", "facture").Controls.Find("btn_close", false).Single();
+            close.Select();
+            close.PerformClick();
             Assert.Equal(1, tabs.TabCount);
         }
 
