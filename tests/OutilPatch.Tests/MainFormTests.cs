@@ -12,7 +12,7 @@ namespace OutilPatch.Tests
 {
     /// <summary>
     /// Drives a real MainForm on the V7 product, as a user does, and reads the result tabs it opens.
-    /// Every case finds something: a MessageBox would block the run.
+    /// Every case finds something: a message instead fails the test.
     /// </summary>
     public class MainFormTests : IDisposable
     {
