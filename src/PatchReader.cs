@@ -290,9 +290,11 @@ namespace OutilPatch
         /// </summary>
         private bool condChecker(string foin, List<string> searchW)
         {
+            // The record text is folded like the search words, once for all of them.
+            foin = accent_converter(foin);
             foreach (string w in searchW)
             {
-                if (isMatching(accent_converter(foin), w))
+                if (isMatching(foin, w))
                 {
                     if (!doANDmode) { return true; }
                 }
