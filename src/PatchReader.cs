@@ -50,8 +50,7 @@ namespace OutilPatch
             char[] separateur = { '.' };
             string[] product = selectedPath.Split(separateur);
             XmlNode search = IncludedReader.getProdInfo(product[0], product[1], product[2]);
-            // If no product info is found, maxPatch stays 0 and the progress calculation in
-            // do_analyse divides by zero.
+            // If no product info is found, maxPatch stays 0 and do_analyse reports no progress.
             if (search != null) { maxPatch = Convert.ToInt16(search.Attributes["max"].Value); }
 
             // Dots become underscores, so "a.b.c" reads the resource "OutilPatch_a_b_c.csv".
@@ -268,12 +267,13 @@ namespace OutilPatch
 
                     // Progress is sent every 100 records: (maxPatch - Fichier)*100/maxPatch, e.g.
                     // maxPatch 200, patch 150 gives 25.
-                    if ((line % 100) == 0)
+                    if ((line % 100) == 0 && maxPatch > 0)
                     { frm.Invoke(senderPercent, (maxPatch - Fichier) * 100 / maxPatch); }
 
                 } //end valid line
 
             } // end of reading file
+            sr.Dispose();
 
             if (do_autoComplete) { frm.Invoke(senderAutoComplete, resultats); }
             else { frm.Invoke(senderResult, resultats); }

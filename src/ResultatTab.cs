@@ -189,7 +189,7 @@ namespace OutilPatch
                 // This clause ends in "AND" with no trailing space, unlike the others, which end
                 // in "AND ". It is assumed to be the last clause when the final 4 characters are
                 // cut.
-                filter += string.Format("c_patch = '{0}' AND", list_Fichier.SelectedItem.ToString());
+                filter += string.Format("c_patch = '{0}' AND", list_Fichier.SelectedItem.ToString().Replace("'", "''"));
             }
             updTabText();
             if (filter == "")
@@ -256,7 +256,7 @@ namespace OutilPatch
             String exportPath = dialog.SelectedPath;
             if (exportPath != "")
             {
-                exportPath += "\\" + searchW + ".csv";
+                exportPath += "\\" + string.Join("_", searchW.Split(Path.GetInvalidFileNameChars())) + ".csv";
 
                 if (File.Exists(exportPath))
                 {
@@ -269,8 +269,8 @@ namespace OutilPatch
                         return;
                     }
                 }
-                // Code page 1250 and ';' separators. Every value is quoted, but quotes inside a
-                // value are not escaped. Rows are exported in the grid's current order and filter.
+                // Code page 1250 and ';' separators. Every value is quoted, and quotes inside a
+                // value are doubled. Rows are exported in the grid's current order and filter.
                 StreamWriter m_sw = new StreamWriter(exportPath, false, Encoding.GetEncoding(1250));
                 string preRow = "";
                 foreach (DataGridViewColumn col in new_dgv.Columns)
@@ -281,7 +281,7 @@ namespace OutilPatch
                 {
                     preRow = "";
                     foreach (DataGridViewCell col in row.Cells)
-                        preRow += String.Format("\"{0}\";", col.Value);
+                        preRow += String.Format("\"{0}\";", Convert.ToString(col.Value).Replace("\"", "\"\""));
                     m_sw.WriteLine(preRow);
                 }
 
@@ -346,9 +346,10 @@ namespace OutilPatch
                                                       MessageBoxButtons.YesNo);
                     if (res == DialogResult.Yes)
                     {
-                        // Answering Yes restarts the search from the first cell by calling this
-                        // method again. If the grid has no rows, this line throws.
-                        new_dgv.Rows[0].Cells[0].Selected = true;
+                        // Answering Yes restarts the search from the first cell of the first row by
+                        // calling this method again. If the grid has no rows, this line throws.
+                        new_dgv.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+                        new_dgv.Rows[0].Selected = true;
                         PressOnDGV(sender, e);
                     }
                 }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -22,6 +23,8 @@ namespace OutilPatch.Tests
         // A MessageBox would block the run: the watchdog closes it and the test fails with it.
         private readonly System.Windows.Forms.Timer watchdog = new System.Windows.Forms.Timer();
         private string message;
+        // Answers the dialogs that a test expects, instead of failing on them.
+        private Action<Form> answer;
 
         public MainFormTests()
         {
@@ -30,6 +33,7 @@ namespace OutilPatch.Tests
             {
                 foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form && !(f is InputBox)).ToArray())
                 {
+                    if (answer != null) { answer(open); continue; }
                     message = "a message box opened: " + open.Text;
                     open.Close();
                 }
@@ -180,6 +184,26 @@ namespace OutilPatch.Tests
             close.Select();
             close.PerformClick();
             Assert.Equal(1, tabs.TabCount);
+        }
+
+        [Fact]
+        public void ResultTab_ExportsRowsToCsv_EvenWithASlashInTheSearch()
+        {
+            ResultatTab tab = search("search_all", "remise 1/2", andMode: false);
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            // The folder dialog gets the folder; the message that tells the count is closed.
+            answer = open =>
+            {
+                FieldInfo owner = open.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance);
+                if (owner != null) { ((FolderBrowserDialog)owner.GetValue(open)).SelectedPath = folder; }
+                open.Close();
+            };
+            ((Button)tab.Controls.Find("btn_export", false).Single()).PerformClick();
+            string[] lines = File.ReadAllLines(Path.Combine(folder, "remise 1_2.csv"));
+            Assert.Equal(2, lines.Length);
+            Assert.StartsWith("\"1450\";", lines[1]);
+            Directory.Delete(folder, true);
         }
 
         // A tab with a tracking link, as config.xml's linkToRD gives it.
