@@ -217,6 +217,14 @@ namespace OutilPatch
         }
 
         /// <summary>
+        /// The cells of the row that holds the first selected cell, in column order.
+        /// </summary>
+        private DataGridViewCellCollection selectedRowCells
+        {
+            get { return SelectedCells[0].OwningRow.Cells; }
+        }
+
+        /// <summary>
         /// The menu is decided by the selected cell count: one full row is 8 cells. Fewer than 8
         /// cancels the menu; more than 8 means several rows and offers copy-all only.
         /// </summary>
@@ -229,28 +237,28 @@ namespace OutilPatch
             else if (this.SelectedCells.Count == 8)
             {
                 // Change menu Content
-                mnuCopy.Text = string.Format(My_Text.t("ts_copy"), SelectedCells[0].OwningRow.Cells[0].Value);
+                mnuCopy.Text = string.Format(My_Text.t("ts_copy"), selectedRowCells[0].Value);
                 // Single-row actions read the selected row's cells by index, with 0 as maintenance,
                 // 1 as demande, 4 as motif, 6 as objet and 7 as patch, whatever the order of the
                 // selected cells.
-                mnuPhrase.Text = string.Format(My_Text.t("ts_copyP"), SelectedCells[0].OwningRow.Cells[0].Value);
+                mnuPhrase.Text = string.Format(My_Text.t("ts_copyP"), selectedRowCells[0].Value);
                 mnuPhrase.Visible = true;
-                if (SelectedCells[0].OwningRow.Cells[6].Value.ToString() != "")
+                if (selectedRowCells[6].Value.ToString() != "")
                 {
-                    mnuDepend.Text = string.Format(My_Text.t("ts_depend"), SelectedCells[0].OwningRow.Cells[0].Value);
+                    mnuDepend.Text = string.Format(My_Text.t("ts_depend"), selectedRowCells[0].Value);
                     mnuDepend.Visible = true;
                 }
                 else
                 {
                     mnuDepend.Visible = false;
                 }
-                if (SelectedCells[0].OwningRow.Cells[1].Value.ToString() != "")
+                if (selectedRowCells[1].Value.ToString() != "")
                 {
-                    mnuSearch.Text = string.Format(My_Text.t("ts_look"), SelectedCells[0].OwningRow.Cells[0].Value);
+                    mnuSearch.Text = string.Format(My_Text.t("ts_look"), selectedRowCells[0].Value);
                     mnuSearch.Visible = true;
                     if (linkToRD != "") 
                     {
-                        mnuSAM.Text = string.Format(My_Text.t("ts_SAM"), SelectedCells[0].OwningRow.Cells[1].Value.ToString().Split('\n')[0]);
+                        mnuSAM.Text = string.Format(My_Text.t("ts_SAM"), selectedRowCells[1].Value.ToString().Split('\n')[0]);
                         mnuSAM.Visible = true; 
                     }
                 }
@@ -290,10 +298,10 @@ namespace OutilPatch
             string phrase = frm.getPhraseModele();
             if (phrase != "")
             {
-                string curPhrase = phrase.Replace("$DEM", SelectedCells[0].OwningRow.Cells[1].Value.ToString());
-                curPhrase = curPhrase.Replace("$MAI", SelectedCells[0].OwningRow.Cells[0].Value.ToString());
-                curPhrase = curPhrase.Replace("$PAT", SelectedCells[0].OwningRow.Cells[7].Value.ToString());
-                curPhrase = curPhrase.Replace("$MOT", SelectedCells[0].OwningRow.Cells[4].Value.ToString());
+                string curPhrase = phrase.Replace("$DEM", selectedRowCells[1].Value.ToString());
+                curPhrase = curPhrase.Replace("$MAI", selectedRowCells[0].Value.ToString());
+                curPhrase = curPhrase.Replace("$PAT", selectedRowCells[7].Value.ToString());
+                curPhrase = curPhrase.Replace("$MOT", selectedRowCells[4].Value.ToString());
                 Clipboard.SetText(curPhrase);
             }
             else
@@ -303,7 +311,7 @@ namespace OutilPatch
         }
         void mnuSearch_Click(object sender, EventArgs e)
         {
-            frm.invoked_Search(SelectedCells[0].OwningRow.Cells[1].Value.ToString().Replace('\n', ' '), "Demande",0,0,false);
+            frm.invoked_Search(selectedRowCells[1].Value.ToString().Replace('\n', ' '), "Demande",0,0,false);
         }
         /// <summary>
         /// Only words longer than 3 characters in the objet cell become keywords. Each keyword is
@@ -311,10 +319,10 @@ namespace OutilPatch
         /// </summary>
         void mnuDepend_Click(object sender, EventArgs e)
         {
-            int maint = Convert.ToInt32(SelectedCells[0].OwningRow.Cells[0].Value);
-            int newPatch = Convert.ToInt32(SelectedCells[0].OwningRow.Cells[7].Value);
+            int maint = Convert.ToInt32(selectedRowCells[0].Value);
+            int newPatch = Convert.ToInt32(selectedRowCells[7].Value);
             char[] chars = { ' ', '\n' };
-            string[] motifs = SelectedCells[0].OwningRow.Cells[6].Value.ToString().Split(chars);
+            string[] motifs = selectedRowCells[6].Value.ToString().Split(chars);
             string keywords = "";
             foreach (string motif in motifs)
             {
@@ -338,7 +346,7 @@ namespace OutilPatch
             try
             {
                 string urlPrefix = "0,1,5,0/./SUIVIPRD_V6/SUIVIPRD/FRA/GESXBG/2/XBG/M/";
-                string urlSuffix = SelectedCells[0].OwningRow.Cells[1].Value.ToString();
+                string urlSuffix = selectedRowCells[1].Value.ToString();
                 char[] chars = { '\n' };
                 string url = urlPrefix + urlSuffix.Split(chars)[0];
                 StreamWriter myWriter = File.CreateText(fileCommand);
@@ -371,7 +379,7 @@ namespace OutilPatch
                 string bReplace = "%1";
                 string url = "http://support-portal.example/support/index.php?page=recherche&referer=op&sam=on&ch=";
                 char[] chars = { '\n' };
-                string patch = SelectedCells[0].OwningRow.Cells[1].Value.ToString();
+                string patch = selectedRowCells[1].Value.ToString();
                 bArguments = bConcat.Replace(bReplace, url + patch.Split(chars)[0]);
                 var info = new ProcessStartInfo();
                 info.FileName = bFilePath;
