@@ -38,7 +38,6 @@ namespace OutilPatch
         bool do_autoComplete = false;
         bool do_cumul = false;
         int maxMaint;
-        int maxM, i;
         private bool doANDmode;
         private bool doStrictMode;
 
@@ -76,7 +75,6 @@ namespace OutilPatch
 
             Resultat res; // res current line
 
-            char[] separateur = { '.' };
             string[] separateurline = { "\";\"" };
             string[] separatoritem = { ";\"" };
             char[] multipleitem = { '\n', ';', '"' };
@@ -192,8 +190,7 @@ namespace OutilPatch
                                 {
                                     string[] items = res.Objet.Split(separatorezise, StringSplitOptions.RemoveEmptyEntries);
 
-                                    maxM = items.Length;
-                                    for (i = 0; i < maxM; i++)
+                                    for (int i = 0; i < items.Length; i++)
                                     {
                                         // Objects found in matches are added to the search words
                                         // and widen the search for the records read after them;
@@ -369,11 +366,7 @@ namespace OutilPatch
 
         private string accent_converter(string word)
         {
-            List<string> word_temp = new List<string>();
-
-            word_temp.Add(word);
-            List<string> wordList = accent_converter(word_temp);
-            return wordList[0];
+            return accent_converter(new List<string> { word })[0];
         }
 
         public void autoCompleteMode() { do_autoComplete = true; }

@@ -203,14 +203,12 @@ namespace OutilPatch
             if (Rows.Count > 0)
             {
                 AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCellsExceptHeaders;
-                int maxHeight;
                 // Integer division; a grid shorter than 4px gives a 0 cap.
                 int maxAllowedHeight = Height/4;
                 int rowsCount = Rows.Count;
                 for (int i = 0; i < rowsCount; i++)
                 {
-                    maxHeight = Rows[i].Height;
-                    Rows[i].Height = Math.Min( maxAllowedHeight, maxHeight);
+                    Rows[i].Height = Math.Min( maxAllowedHeight, Rows[i].Height);
                 }
                 AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.None;
             }

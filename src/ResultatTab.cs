@@ -328,7 +328,6 @@ namespace OutilPatch
                     for (int c = curColIndex; c < nbCol; c++ )
                     {
                         // Assumes no cell holds null; a DBNull value gives an empty string.
-                        new_dgv.Rows[i].Cells[c].Value.ToString().IndexOf(tbSearchW.Text,StringComparison.OrdinalIgnoreCase);
                         if (new_dgv.Rows[i].Cells[c].Value.ToString().IndexOf(tbSearchW.Text, StringComparison.OrdinalIgnoreCase) >-1 )
                         {
                             new_dgv.Rows[i].Cells[c].Selected = true;
@@ -373,10 +372,7 @@ namespace OutilPatch
                 new_dgv.DataSource = value;
                 if (!showPatchFilter)
                 {
-                    String searchPatchN ;
-                    searchPatchN = string.Format(@" Patch {0} : {1} -> {2}", value.Rows[0]["c_patch"], value.Rows[resultats.Rows.Count - 1]["c_maint"], value.Rows[0]["c_maint"]);
-
-                    l_Info.Text += searchPatchN;
+                    l_Info.Text += string.Format(@" Patch {0} : {1} -> {2}", value.Rows[0]["c_patch"], value.Rows[resultats.Rows.Count - 1]["c_maint"], value.Rows[0]["c_maint"]);
                     tbSearchW.Text = "";
                 }
             }
