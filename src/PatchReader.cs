@@ -80,8 +80,8 @@ namespace OutilPatch
             char[] multipleitem = { '\n', ';', '"' };
 
             int line = 0;
-            int i_ = 0;
-            char[] separatorezise = { ' ', '\n' };
+            int quoteCount = 0;
+            char[] separatorObjet = { ' ', '\n' };
 
             // A missing resource is reported as a null result, and the scan stops.
             Stream file = IncludedReader.getIncludedFile("", path);
@@ -107,15 +107,15 @@ namespace OutilPatch
                 {
                     switch (c)
                     {
-                        case '"': i_++; break;
+                        case '"': quoteCount++; break;
                     }
                 }
 
                 // A full record has exactly 14 quote characters (7 quoted fields); the count
                 // resets for the next record.
-                if (i_ == 14)
+                if (quoteCount == 14)
                 {
-                    i_ = 0;
+                    quoteCount = 0;
                     line++;
                     // Fields are split on the ";" sequence between quotes; the first piece still
                     // holds file and fix number, split on ;" next.
@@ -188,7 +188,7 @@ namespace OutilPatch
                             {
                                 if (check_res)
                                 {
-                                    string[] items = res.Objet.Split(separatorezise, StringSplitOptions.RemoveEmptyEntries);
+                                    string[] items = res.Objet.Split(separatorObjet, StringSplitOptions.RemoveEmptyEntries);
 
                                     for (int i = 0; i < items.Length; i++)
                                     {
@@ -315,15 +315,15 @@ namespace OutilPatch
                 (foin.IndexOf(cur_searchW, StringComparison.OrdinalIgnoreCase) > -1);
         }
         
-        private bool contient(Resultat resultaT, string searchW)
+        private bool contient(Resultat resultat, string word)
         {
             // The fix number is compared exactly, not by substring.
-            if (resultaT.Maintenance == searchW) { return true; }
-            if (isMatching(resultaT.Demande, searchW)) { return true; }
-            if (isMatching(accent_converter(resultaT.Module), searchW)) { return true; }
-            if (isMatching(accent_converter(resultaT.Motif), searchW)) { return true; }
-            if (isMatching(accent_converter(resultaT.Description), searchW)) { return true; }
-            if (isMatching(accent_converter(resultaT.Objet), searchW)) { return true; }
+            if (resultat.Maintenance == word) { return true; }
+            if (isMatching(resultat.Demande, word)) { return true; }
+            if (isMatching(accent_converter(resultat.Module), word)) { return true; }
+            if (isMatching(accent_converter(resultat.Motif), word)) { return true; }
+            if (isMatching(accent_converter(resultat.Description), word)) { return true; }
+            if (isMatching(accent_converter(resultat.Objet), word)) { return true; }
             return false;
         }
 

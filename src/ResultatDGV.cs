@@ -320,13 +320,13 @@ namespace OutilPatch
             int maint = Convert.ToInt32(selectedRowCells[0].Value);
             int newPatch = Convert.ToInt32(selectedRowCells[7].Value);
             char[] chars = { ' ', '\n' };
-            string[] motifs = selectedRowCells[6].Value.ToString().Split(chars);
+            string[] objets = selectedRowCells[6].Value.ToString().Split(chars);
             string keywords = "";
-            foreach (string motif in motifs)
+            foreach (string objet in objets)
             {
-                if (motif.Length > 3)
+                if (objet.Length > 3)
                 {
-                    keywords += motif + " ";
+                    keywords += objet + " ";
                 }
             }
             InputBox input = new InputBox(frm, maint, keywords, newPatch);
@@ -377,8 +377,8 @@ namespace OutilPatch
                 string bReplace = "%1";
                 string url = "http://support-portal.example/support/index.php?page=recherche&referer=op&sam=on&ch=";
                 char[] chars = { '\n' };
-                string patch = selectedRowCells[1].Value.ToString();
-                bArguments = bConcat.Replace(bReplace, url + patch.Split(chars)[0]);
+                string demande = selectedRowCells[1].Value.ToString();
+                bArguments = bConcat.Replace(bReplace, url + demande.Split(chars)[0]);
                 var info = new ProcessStartInfo();
                 info.FileName = bFilePath;
                 info.Arguments = bArguments;
