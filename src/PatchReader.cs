@@ -2,9 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
-using System.Security.Permissions;
-using System.Windows.Forms;
 using System.Xml;
 
 

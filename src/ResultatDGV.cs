@@ -1,10 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.IO;
 using System.Drawing;
-using System.Xml.Serialization;
 using System.ComponentModel;
 
 namespace OutilPatch

@@ -3,8 +3,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.IO;
 using System.Drawing;
-using System.Xml.Serialization;
-using System.ComponentModel;
 
 namespace OutilPatch
 {
